@@ -33,7 +33,6 @@ namespace Demo2703
         /// </summary>
         public static void IzmenaProductov(string Search, int Sort, int Manufack)
         {
-            Producty.Clear();
             List<Product> updateSearch = allProducts;
 
             if (Sort == 1)
