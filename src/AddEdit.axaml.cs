@@ -45,9 +45,8 @@ public partial class AddEdit : Window
         if (IndexId == -1)
         {
             Product product = new Product();
-            // New Id is row count plus one, e.g. 4 rows gives Id 5; after a deletion this can
-            // equal an existing Id.
-            int CountProducts = Helper.DBContext.Products.Count();
+            // New Id is the highest Id plus one, e.g. Ids 1, 2 and 5 give Id 6.
+            int CountProducts = Helper.DBContext.Products.Max(p => (int?)p.Id) ?? 0;
             CountProducts++;
             product.Id = CountProducts;
             product.Title = NameProduct.Text;
@@ -99,14 +98,14 @@ public partial class AddEdit : Window
         {
             try
             {
+                ImageName.Source = new Bitmap(files[0].Path.LocalPath);
                 _imagePath = files[0].Path.LocalPath;
-                ImageName.Source = new Bitmap(_imagePath);
-                // A new GUID keeps copied images from colliding; the extension after the last dot
+                // A new GUID keeps copied images from colliding; the file's extension, if any,
                 // is kept, e.g. "a.png" becomes "<guid>.png".
                 _imageName =
                     "Товары школы/" +
                     $"{Guid.NewGuid().ToString()}" +
-                    $"{_imagePath.Substring(_imagePath.LastIndexOf('.'), _imagePath.Length - _imagePath.LastIndexOf('.'))}";
+                    $"{Path.GetExtension(_imagePath)}";
             }
             catch
             {

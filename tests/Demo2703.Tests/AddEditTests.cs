@@ -5,12 +5,15 @@ using Avalonia.Interactivity;
 using Avalonia.LogicalTree;
 using Avalonia.Media.Imaging;
 using Avalonia.Platform;
+using Avalonia.Platform.Storage;
 using Demo2703.Context;
 using Demo2703.Models;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Demo2703.Tests;
@@ -53,18 +56,25 @@ public class AddEditTests
     [AvaloniaFact]
     public void Add_StoresTheFormAsANewRowWithTheNextId()
     {
-        int count = ProductCount();
+        // A gap in the Ids, as a deletion leaves: the row count plus one is a taken Id.
+        int gapId = ProductCount() + 2;
+        using (var db = new User19Context())
+        {
+            db.Products.Add(new Product { Id = gapId, Title = "Тест " + Guid.NewGuid(), Manufacturerid = 1 });
+            db.SaveChanges();
+        }
         var form = new AddEdit();
         var title = "Тест " + Guid.NewGuid();
 
         var product = AddProduct(title, 123.45m, form);
 
-        Assert.Equal(count + 1, product.Id);
+        Assert.Equal(gapId + 1, product.Id);
         Assert.Equal(123.45m, product.Cost);
         Assert.Equal("Описание " + title, product.Description);
         Assert.Equal(((Manufacturer)Manufacturers(form).SelectedItem!).Id, product.Manufacturerid);
         Assert.Null(product.Mainimagepath);
         Remove(product.Id);
+        Remove(gapId);
     }
 
     [AvaloniaFact]
@@ -92,6 +102,27 @@ public class AddEditTests
         Remove(product.Id);
     }
 
+    /// <summary>The file picker "Добавить картинку" opens, picking <see cref="Picked"/>: the headless platform has none.</summary>
+    public class Picker : DispatchProxy
+    {
+        public static string Picked = "";
+
+        protected override object? Invoke(MethodInfo? method, object?[]? args) => method!.Name switch
+        {
+            "CreateProvider" => Create<IStorageProvider, Picker>(),
+            "OpenFilePickerAsync" => Task.FromResult<IReadOnlyList<IStorageFile>>([Create<IStorageFile, Picker>()]),
+            "get_Path" => new Uri(Picked),
+            _ => throw new NotSupportedException(method.Name),
+        };
+    }
+
+    static void PickPicture(AddEdit form, string file)
+    {
+        Picker.Picked = file;
+        form.GetLogicalDescendants().OfType<Button>().First(b => (string?)b.Content == "Добавить картинку")
+            .RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+    }
+
     [AvaloniaFact]
     public void Picture_IsCopiedIntoTheShopFolderAndKeptOnALaterSave()
     {
@@ -99,17 +130,21 @@ public class AddEditTests
         Directory.CreateDirectory(Path.Combine(workDir, "Товары школы"));
         var startDir = Environment.CurrentDirectory;
         Environment.CurrentDirectory = workDir;
-        var picked = Path.Combine(workDir, "picked.png");
+        var picked = Path.Combine(workDir, "picked");
         new WriteableBitmap(new PixelSize(3, 2), new Vector(96, 96), PixelFormat.Bgra8888, AlphaFormat.Premul).Save(picked);
-        var imageName = "Товары школы/" + Guid.NewGuid() + ".png";
+        var notPicture = Path.Combine(workDir, "notes.txt");
+        File.WriteAllText(notPicture, "не картинка");
         var form = new AddEdit();
-        // What AddImage sets from a picked file: the headless picker picks none.
-        typeof(AddEdit).GetField("_imagePath", BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(form, picked);
-        typeof(AddEdit).GetField("_imageName", BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(form, imageName);
+        form.Show();
+        // A picture without an extension is still shown and kept; a file that is no picture is ignored.
+        PickPicture(form, picked);
+        Assert.NotNull(form.FindControl<Image>("ImageName")!.Source);
+        PickPicture(form, notPicture);
 
         var product = AddProduct("Тест " + Guid.NewGuid(), 10m, form);
 
-        Assert.Equal(imageName, product.Mainimagepath);
+        var imageName = product.Mainimagepath!;
+        Assert.StartsWith("Товары школы/", imageName);
         Assert.True(File.Exists(Path.Combine(workDir, imageName)));
         Assert.Equal(new PixelSize(3, 2), product.Image!.PixelSize);
         var again = new AddEdit(product.Id);

@@ -1,6 +1,8 @@
 using Avalonia;
+using Avalonia.Controls.Platform;
 using Avalonia.Headless;
 using Demo2703.Tests;
+using System.Reflection;
 using Xunit;
 
 [assembly: AvaloniaTestApplication(typeof(TestAppBuilder))]
@@ -13,5 +15,6 @@ public class TestAppBuilder
 {
     public static AppBuilder BuildAvaloniaApp() => AppBuilder.Configure<App>()
         .UseSkia()
-        .UseHeadless(new AvaloniaHeadlessPlatformOptions { UseHeadlessDrawing = false });
+        .UseHeadless(new AvaloniaHeadlessPlatformOptions { UseHeadlessDrawing = false })
+        .With(DispatchProxy.Create<IStorageProviderFactory, AddEditTests.Picker>());
 }
