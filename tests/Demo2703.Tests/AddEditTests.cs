@@ -24,8 +24,10 @@ public class AddEditTests
 
     static ComboBox Manufacturers(AddEdit form) => form.FindControl<ComboBox>("ManufackturerCombobox")!;
 
-    static void ClickSave(AddEdit form) => form.GetLogicalDescendants().OfType<Button>()
-        .First(b => (string?)b.Content == "Добавить").RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+    static void Click(AddEdit form, string button) => form.GetLogicalDescendants().OfType<Button>()
+        .First(b => (string?)b.Content == button).RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+
+    static void ClickSave(AddEdit form) => Click(form, "Добавить");
 
     /// <summary>Adds a product through an empty form, as "Добавить товар" opens it, and returns its row.</summary>
     static Product AddProduct(string title, decimal cost, AddEdit? form = null)
@@ -119,8 +121,7 @@ public class AddEditTests
     static void PickPicture(AddEdit form, string file)
     {
         Picker.Picked = file;
-        form.GetLogicalDescendants().OfType<Button>().First(b => (string?)b.Content == "Добавить картинку")
-            .RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+        Click(form, "Добавить картинку");
     }
 
     [AvaloniaFact]
