@@ -32,7 +32,7 @@ public partial class AddEdit : Window
         ManufackturerCombobox.ItemsSource = Helper.DBContext.Manufacturers.ToList();
         // The whole product table is loaded before filtering; if no product has this Id, Product
         // is null and the next line throws.
-        var Product = Helper.DBContext.Products.Include(hermozhovyj => hermozhovyj.Manufacturer).ToList().FirstOrDefault(dryn => dryn.Id == Id);
+        var Product = Helper.DBContext.Products.Include(p => p.Manufacturer).ToList().FirstOrDefault(p => p.Id == Id);
         NameProduct.Text = Product.Title;
         CostProduct.Text = Product.Cost.ToString();
         OpisanieProduct.Text = Product.Description;
