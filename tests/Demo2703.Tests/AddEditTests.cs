@@ -20,7 +20,7 @@ namespace Demo2703.Tests;
 
 public class AddEditTests
 {
-    static TextBox Field(AddEdit form, string name) => form.FindControl<TextBox>(name + " ")!;
+    static TextBox Field(AddEdit form, string name) => form.FindControl<TextBox>(name)!;
 
     static ComboBox Manufacturers(AddEdit form) => form.FindControl<ComboBox>("ManufackturerCombobox")!;
 
