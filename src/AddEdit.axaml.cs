@@ -46,9 +46,7 @@ public partial class AddEdit : Window
         {
             Product product = new Product();
             // New Id is the highest Id plus one, e.g. Ids 1, 2 and 5 give Id 6.
-            int CountProducts = Helper.DBContext.Products.Max(p => (int?)p.Id) ?? 0;
-            CountProducts++;
-            product.Id = CountProducts;
+            product.Id = (Helper.DBContext.Products.Max(p => (int?)p.Id) ?? 0) + 1;
             product.Title = NameProduct.Text;
             // decimal.Parse uses the current culture and throws on empty or non-numeric text.
             product.Cost = decimal.Parse(CostProduct.Text);
@@ -63,7 +61,7 @@ public partial class AddEdit : Window
                 // The image name carries the "Товары школы/" prefix, so that folder must exist
                 // under the working directory or File.Copy throws.
                 File.Copy(_imagePath,
-                    Environment.CurrentDirectory + $"/" + _imageName);
+                    Environment.CurrentDirectory + "/" + _imageName);
             }
             Helper.DBContext.Products.Add(product);
             Helper.DBContext.SaveChanges();
@@ -80,7 +78,7 @@ public partial class AddEdit : Window
                 {
                     EditProd.Mainimagepath = _imageName;
                     File.Copy(_imagePath,
-                        Environment.CurrentDirectory + $"/" + _imageName);
+                        Environment.CurrentDirectory + "/" + _imageName);
                 }
                 Helper.DBContext.Products.Update(EditProd);
                 Helper.DBContext.SaveChanges();
@@ -104,7 +102,7 @@ public partial class AddEdit : Window
                 // is kept, e.g. "a.png" becomes "<guid>.png".
                 _imageName =
                     "Товары школы/" +
-                    $"{Guid.NewGuid().ToString()}" +
+                    $"{Guid.NewGuid()}" +
                     $"{Path.GetExtension(_imagePath)}";
             }
             catch

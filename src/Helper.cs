@@ -25,7 +25,7 @@ namespace Demo2703
         /// The Id 0 entry is added so the filter can mean "no manufacturer filter"; sorting by Id
         /// puts it first.
         /// </summary>
-        public static List<Manufacturer> ManufacturerList = new List<Manufacturer>(DBContext.Manufacturers.ToList()).Concat(new List<Manufacturer>() { new Manufacturer { Id = 0, Name = "Все элементы" } }).OrderBy(m=>m.Id).ToList();
+        public static List<Manufacturer> ManufacturerList = DBContext.Manufacturers.ToList().Concat(new List<Manufacturer>() { new Manufacturer { Id = 0, Name = "Все элементы" } }).OrderBy(m=>m.Id).ToList();
         public static string KolichProd { get => $"{Producty.Count()}/{allProducts.Count()}"; }
         /// <summary>
         /// Sort 1 is price descending, 2 ascending, any other value keeps query order; Manufack 0
